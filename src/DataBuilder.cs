@@ -1,0 +1,303 @@
+using System;
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+/// <summary>
+/// Serializes Data.GameData and Data.Root to and from protobuf wire format through hand-written
+/// readers and writers, so no reflection is needed at run time.
+/// </summary>
+public sealed class DataBuilder : TypeModel
+{
+    public DataBuilder()
+    {
+    }
+    /// <summary>
+    /// A type's position in this array is its key, so Serialize and Deserialize switch on these
+    /// indexes and the order must match their cases.
+    /// </summary>
+    static readonly Type[] knownTypes = new Type[]
+    {
+        typeof(Data.GameData),
+        typeof(Data.Root)
+    };
+    protected override int GetKeyImpl(Type type)
+    {
+        // Returns -1 for a type not listed, which falls to the default branches below.
+        return System.Array.IndexOf(knownTypes, type);
+    }
+    protected override void Serialize(int key, object value, ProtoWriter dest)
+    {
+        switch (key)
+        {
+            case 0:
+                Write((Data.GameData)value, dest);
+                break;
+            case 1:
+                Write((Data.Root)value, dest);
+                break;
+            default:
+                break;
+        }
+    }
+    static void Write(Data.GameData obj, ProtoWriter dest)
+    {
+        // Only the exact type is accepted; a derived instance would lose its extra fields, so it
+        // is rejected.
+        if (obj.GetType() != typeof(Data.GameData))
+        {
+            ThrowUnexpectedSubtype(typeof(Data.GameData), obj.GetType());
+        }
+        string value = obj.dataString;
+        if (value != null)
+        {
+            ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
+            ProtoWriter.WriteString(value, dest);
+        }
+        int value2 = obj.dataInt;
+        // Zero is not written, so reading leaves the field at whatever it already held, normally
+        // zero.
+        if (value2 != default(int))
+        {
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(value2, dest);
+        }
+        int[] value3 = obj.difficulty;
+        if (value3 != null)
+        {
+            // Each element is written as its own field 3 entry, unpacked; a null array writes
+            // nothing and an empty one also writes nothing.
+            for (int i = 0; i < value3.Length; i++)
+            {
+                int value4 = value3[i];
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
+                ProtoWriter.WriteInt32(value4, dest);
+            }
+        }
+        int value5 = obj.maxDifficultyNumber;
+        if (value5 != default(int))
+        {
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(value5, dest);
+        }
+        string value6 = obj.key;
+        if (value6 != null)
+        {
+            // Field number 100 is part of the wire format; changing it makes existing saved data
+            // unreadable for this value.
+            ProtoWriter.WriteFieldHeader(100, WireType.String, dest);
+            ProtoWriter.WriteString(value6, dest);
+        }
+    }
+    protected override object Deserialize(int key, object value, ProtoReader source)
+    {
+        switch (key)
+        {
+            case 0:
+                return Read((Data.GameData)value, source);
+            case 1:
+                return Read((Data.Root)value, source);
+            default:
+                return null;
+        }
+    }
+    static Data.GameData Read(Data.GameData obj, ProtoReader source)
+    {
+        int num;
+        // A header of zero or less marks the end of this message or sub-message.
+        while ((num = source.ReadFieldHeader()) > 0)
+        {
+            switch (num)
+            {
+                case 1:
+                    {
+                        // The object is created lazily on the first field, so a null input with no
+                        // fields still yields a new instance from the code after the loop.
+                        if (obj == null)
+                        {
+                            object value = (obj = new Data.GameData());
+                            ProtoReader.NoteObject(value, source);
+                        }
+                        string value3;
+                        if ((value3 = source.ReadString()) != null)
+                        {
+                            obj.dataString = value3;
+                        }
+                        continue;
+                    }
+                case 2:
+                    {
+                        if (obj == null)
+                        {
+                            object value2 = (obj = new Data.GameData());
+                            ProtoReader.NoteObject(value2, source);
+                        }
+                        obj.dataInt = source.ReadInt32();
+                        continue;
+                    }
+                case 3:
+                    {
+                        if (obj == null)
+                        {
+                            object value4 = (obj = new Data.GameData());
+                            ProtoReader.NoteObject(value4, source);
+                        }
+                        Data.GameData obj2 = obj;
+                        int[] value5 = obj2.difficulty;
+                        int[] value6;
+                        int num2;
+                        System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+                        // Field 3 is accepted both packed, as one length-prefixed block, and
+                        // unpacked, as repeated headers, so either encoding reads correctly.
+                        if (source.WireType == WireType.String)
+                        {
+                            SubItemToken token = ProtoReader.StartSubItem(source);
+                            while (ProtoReader.HasSubValue(WireType.Variant, source))
+                            {
+                                list.Add(source.ReadInt32());
+                            }
+                            ProtoReader.EndSubItem(token, source);
+                        }
+                        else
+                        {
+                            int fieldNumber = source.FieldNumber;
+                            do
+                            {
+                                list.Add(source.ReadInt32());
+                            } while (source.TryReadFieldHeader(fieldNumber));
+                        }
+                        value6 = value5;
+                        if (value5 == null)
+                        {
+                            num2 = 0;
+                        }
+                        else
+                        {
+                            num2 = value6.Length;
+                        }
+
+                        int num3 = num2;
+                        // Incoming values are appended to any existing array rather than replacing
+                        // it, so split runs of field 3 merge: an existing 2 items plus 3 read
+                        // gives 5.
+                        value6 = (value5 = new int[num3 + list.Count]);
+                        if (num3 != 0)
+                        {
+                            Array.Copy(obj2.difficulty, value6, num3);
+                        }
+
+                        list.CopyTo(value5, num3);
+                        int[] value8;
+                        if ((value8 = value5) != null)
+                        {
+                            obj2.difficulty = value8;
+                        }
+                        continue;
+                    }
+                case 4:
+                    {
+                        if (obj == null)
+                        {
+                            object value7 = (obj = new Data.GameData());
+                            ProtoReader.NoteObject(value7, source);
+                        }
+                        obj.maxDifficultyNumber = source.ReadInt32();
+                        continue;
+                    }
+                case 100:
+                    {
+                        if (obj == null)
+                        {
+                            object value11 = (obj = new Data.GameData());
+                            ProtoReader.NoteObject(value11, source);
+                        }
+                        Data.GameData obj6 = obj;
+                        string value12;
+                        if ((value12 = source.ReadString()) != null)
+                        {
+                            obj6.key = value12;
+                        }
+                        continue;
+                    }
+            }
+
+            // Unknown field numbers are skipped instead of failing, which lets data with added
+            // fields still load.
+            if (obj == null)
+            {
+                object value10 = (obj = new Data.GameData());
+                ProtoReader.NoteObject(value10, source);
+            }
+
+            source.SkipField();
+        }
+        if (obj == null)
+        {
+            object value13 = (obj = new Data.GameData());
+            ProtoReader.NoteObject(value13, source);
+        }
+
+        return obj;
+    }
+    static void Write(Data.Root obj, ProtoWriter dest)
+    {
+        if (obj.GetType() != typeof(Data.Root))
+        {
+            ThrowUnexpectedSubtype(typeof(Data.Root), obj.GetType());
+        }
+        Data.GameData value = obj.gameData;
+        if (value != null)
+        {
+            ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
+            // The nested record is length-prefixed; StartSubItem and EndSubItem must stay paired
+            // around the nested Write.
+            SubItemToken token = ProtoWriter.StartSubItem(value, dest);
+            Write(value, dest);
+            ProtoWriter.EndSubItem(token, dest);
+        }
+    }
+    static Data.Root Read(Data.Root obj, ProtoReader source)
+    {
+        int num;
+        while ((num = source.ReadFieldHeader()) > 0)
+        {
+            switch (num)
+            {
+                case 1:
+                    {
+                        if (obj == null)
+                        {
+                            object value = (obj = new Data.Root());
+                            ProtoReader.NoteObject(value, source);
+                        }
+                        Data.Root obj2 = obj;
+                        SubItemToken token = ProtoReader.StartSubItem(source);
+                        // Passing the existing gameData makes a repeated field 1 merge into the
+                        // same object rather than replacing it.
+                        Data.GameData value3 = Read(obj.gameData, source);
+                        ProtoReader.EndSubItem(token, source);
+                        Data.GameData value2;
+                        if ((value2 = value3) != null)
+                        {
+                            obj2.gameData = value2;
+                        }
+                        continue;
+                    }
+            }
+
+            if (obj == null)
+            {
+                object value4 = (obj = new Data.Root());
+                ProtoReader.NoteObject(value4, source);
+            }
+
+            source.SkipField();
+        }
+        if (obj == null)
+        {
+            object value5 = (obj = new Data.Root());
+            ProtoReader.NoteObject(value5, source);
+        }
+
+        return obj;
+    }
+}
