@@ -47,45 +47,44 @@ public sealed class DataBuilder : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(Data.GameData), obj.GetType());
         }
-        string value = obj.dataString;
-        if (value != null)
+        string dataString = obj.dataString;
+        if (dataString != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(value, dest);
+            ProtoWriter.WriteString(dataString, dest);
         }
-        int value2 = obj.dataInt;
+        int dataInt = obj.dataInt;
         // Zero is not written, so reading leaves the field at whatever it already held, normally
         // zero.
-        if (value2 != default(int))
+        if (dataInt != default(int))
         {
             ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-            ProtoWriter.WriteInt32(value2, dest);
+            ProtoWriter.WriteInt32(dataInt, dest);
         }
-        int[] value3 = obj.difficulty;
-        if (value3 != null)
+        int[] difficulty = obj.difficulty;
+        if (difficulty != null)
         {
             // Each element is written as its own field 3 entry, unpacked; a null array writes
             // nothing and an empty one also writes nothing.
-            for (int i = 0; i < value3.Length; i++)
+            for (int i = 0; i < difficulty.Length; i++)
             {
-                int value4 = value3[i];
                 ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
-                ProtoWriter.WriteInt32(value4, dest);
+                ProtoWriter.WriteInt32(difficulty[i], dest);
             }
         }
-        int value5 = obj.maxDifficultyNumber;
-        if (value5 != default(int))
+        int maxDifficultyNumber = obj.maxDifficultyNumber;
+        if (maxDifficultyNumber != default(int))
         {
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
-            ProtoWriter.WriteInt32(value5, dest);
+            ProtoWriter.WriteInt32(maxDifficultyNumber, dest);
         }
-        string value6 = obj.key;
-        if (value6 != null)
+        string key = obj.key;
+        if (key != null)
         {
             // Field number 100 is part of the wire format; changing it makes existing saved data
             // unreadable for this value.
             ProtoWriter.WriteFieldHeader(100, WireType.String, dest);
-            ProtoWriter.WriteString(value6, dest);
+            ProtoWriter.WriteString(key, dest);
         }
     }
     protected override object Deserialize(int key, object value, ProtoReader source)
