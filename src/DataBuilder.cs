@@ -113,8 +113,8 @@ public sealed class DataBuilder : TypeModel
                         // fields still yields a new instance from the code after the loop.
                         if (obj == null)
                         {
-                            object value = (obj = new Data.GameData());
-                            ProtoReader.NoteObject(value, source);
+                            obj = new Data.GameData();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         string value3;
                         if ((value3 = source.ReadString()) != null)
@@ -127,8 +127,8 @@ public sealed class DataBuilder : TypeModel
                     {
                         if (obj == null)
                         {
-                            object value2 = (obj = new Data.GameData());
-                            ProtoReader.NoteObject(value2, source);
+                            obj = new Data.GameData();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         obj.dataInt = source.ReadInt32();
                         continue;
@@ -137,8 +137,8 @@ public sealed class DataBuilder : TypeModel
                     {
                         if (obj == null)
                         {
-                            object value4 = (obj = new Data.GameData());
-                            ProtoReader.NoteObject(value4, source);
+                            obj = new Data.GameData();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         Data.GameData obj2 = obj;
                         int[] value5 = obj2.difficulty;
@@ -196,8 +196,8 @@ public sealed class DataBuilder : TypeModel
                     {
                         if (obj == null)
                         {
-                            object value7 = (obj = new Data.GameData());
-                            ProtoReader.NoteObject(value7, source);
+                            obj = new Data.GameData();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         obj.maxDifficultyNumber = source.ReadInt32();
                         continue;
@@ -206,8 +206,8 @@ public sealed class DataBuilder : TypeModel
                     {
                         if (obj == null)
                         {
-                            object value11 = (obj = new Data.GameData());
-                            ProtoReader.NoteObject(value11, source);
+                            obj = new Data.GameData();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         Data.GameData obj6 = obj;
                         string value12;
@@ -223,16 +223,16 @@ public sealed class DataBuilder : TypeModel
             // fields still load.
             if (obj == null)
             {
-                object value10 = (obj = new Data.GameData());
-                ProtoReader.NoteObject(value10, source);
+                obj = new Data.GameData();
+                ProtoReader.NoteObject(obj, source);
             }
 
             source.SkipField();
         }
         if (obj == null)
         {
-            object value13 = (obj = new Data.GameData());
-            ProtoReader.NoteObject(value13, source);
+            obj = new Data.GameData();
+            ProtoReader.NoteObject(obj, source);
         }
 
         return obj;
@@ -265,8 +265,8 @@ public sealed class DataBuilder : TypeModel
                     {
                         if (obj == null)
                         {
-                            object value = (obj = new Data.Root());
-                            ProtoReader.NoteObject(value, source);
+                            obj = new Data.Root();
+                            ProtoReader.NoteObject(obj, source);
                         }
                         Data.Root obj2 = obj;
                         SubItemToken token = ProtoReader.StartSubItem(source);
@@ -285,16 +285,16 @@ public sealed class DataBuilder : TypeModel
 
             if (obj == null)
             {
-                object value4 = (obj = new Data.Root());
-                ProtoReader.NoteObject(value4, source);
+                obj = new Data.Root();
+                ProtoReader.NoteObject(obj, source);
             }
 
             source.SkipField();
         }
         if (obj == null)
         {
-            object value5 = (obj = new Data.Root());
-            ProtoReader.NoteObject(value5, source);
+            obj = new Data.Root();
+            ProtoReader.NoteObject(obj, source);
         }
 
         return obj;
