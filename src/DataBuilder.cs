@@ -116,10 +116,10 @@ public sealed class DataBuilder : TypeModel
                             obj = new Data.GameData();
                             ProtoReader.NoteObject(obj, source);
                         }
-                        string value3;
-                        if ((value3 = source.ReadString()) != null)
+                        string dataString;
+                        if ((dataString = source.ReadString()) != null)
                         {
-                            obj.dataString = value3;
+                            obj.dataString = dataString;
                         }
                         continue;
                     }
@@ -209,11 +209,10 @@ public sealed class DataBuilder : TypeModel
                             obj = new Data.GameData();
                             ProtoReader.NoteObject(obj, source);
                         }
-                        Data.GameData obj6 = obj;
-                        string value12;
-                        if ((value12 = source.ReadString()) != null)
+                        string key;
+                        if ((key = source.ReadString()) != null)
                         {
-                            obj6.key = value12;
+                            obj.key = key;
                         }
                         continue;
                     }
