@@ -140,10 +140,7 @@ public sealed class DataBuilder : TypeModel
                             obj = new Data.GameData();
                             ProtoReader.NoteObject(obj, source);
                         }
-                        Data.GameData obj2 = obj;
-                        int[] value5 = obj2.difficulty;
-                        int[] value6;
-                        int num2;
+                        int[] difficulty = obj.difficulty;
                         System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
                         // Field 3 is accepted both packed, as one length-prefixed block, and
                         // unpacked, as repeated headers, so either encoding reads correctly.
@@ -164,32 +161,27 @@ public sealed class DataBuilder : TypeModel
                                 list.Add(source.ReadInt32());
                             } while (source.TryReadFieldHeader(fieldNumber));
                         }
-                        value6 = value5;
-                        if (value5 == null)
+                        int length;
+                        if (difficulty == null)
                         {
-                            num2 = 0;
+                            length = 0;
                         }
                         else
                         {
-                            num2 = value6.Length;
+                            length = difficulty.Length;
                         }
 
-                        int num3 = num2;
                         // Incoming values are appended to any existing array rather than replacing
                         // it, so split runs of field 3 merge: an existing 2 items plus 3 read
                         // gives 5.
-                        value6 = (value5 = new int[num3 + list.Count]);
-                        if (num3 != 0)
+                        int[] merged = new int[length + list.Count];
+                        if (length != 0)
                         {
-                            Array.Copy(obj2.difficulty, value6, num3);
+                            Array.Copy(difficulty, merged, length);
                         }
 
-                        list.CopyTo(value5, num3);
-                        int[] value8;
-                        if ((value8 = value5) != null)
-                        {
-                            obj2.difficulty = value8;
-                        }
+                        list.CopyTo(merged, length);
+                        obj.difficulty = merged;
                         continue;
                     }
                 case 4:
