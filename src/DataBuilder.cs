@@ -259,16 +259,14 @@ public sealed class DataBuilder : TypeModel
                             obj = new Data.Root();
                             ProtoReader.NoteObject(obj, source);
                         }
-                        Data.Root obj2 = obj;
                         SubItemToken token = ProtoReader.StartSubItem(source);
                         // Passing the existing gameData makes a repeated field 1 merge into the
                         // same object rather than replacing it.
-                        Data.GameData value3 = Read(obj.gameData, source);
+                        Data.GameData gameData = Read(obj.gameData, source);
                         ProtoReader.EndSubItem(token, source);
-                        Data.GameData value2;
-                        if ((value2 = value3) != null)
+                        if (gameData != null)
                         {
-                            obj2.gameData = value2;
+                            obj.gameData = gameData;
                         }
                         continue;
                     }
