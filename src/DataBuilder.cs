@@ -101,11 +101,11 @@ public sealed class DataBuilder : TypeModel
     }
     static Data.GameData Read(Data.GameData obj, ProtoReader source)
     {
-        int num;
+        int field;
         // A header of zero or less marks the end of this message or sub-message.
-        while ((num = source.ReadFieldHeader()) > 0)
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 case 1:
                     {
@@ -247,10 +247,10 @@ public sealed class DataBuilder : TypeModel
     }
     static Data.Root Read(Data.Root obj, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 case 1:
                     {
