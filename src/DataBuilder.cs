@@ -234,14 +234,14 @@ public sealed class DataBuilder : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(Data.Root), obj.GetType());
         }
-        Data.GameData value = obj.gameData;
-        if (value != null)
+        Data.GameData gameData = obj.gameData;
+        if (gameData != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
             // The nested record is length-prefixed; StartSubItem and EndSubItem must stay paired
             // around the nested Write.
-            SubItemToken token = ProtoWriter.StartSubItem(value, dest);
-            Write(value, dest);
+            SubItemToken token = ProtoWriter.StartSubItem(gameData, dest);
+            Write(gameData, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
     }
